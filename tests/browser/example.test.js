@@ -80,6 +80,16 @@ test('ObdobiText steps the month on the client within its limits and posts the p
     await cekejText('#Vysledek', 'Období: 02-2007, únor 2007, 2 2007');
 });
 
+test('ObdobiText crosses year ends, and an empty limit is no limit', async () => {
+    await cekejText('#__Obdobi1_Nazev', 'březen 2007');
+    await page.$eval('#__Obdobi1_MinObdobi', p => p.value = '');
+    for (let i = 0; i < 3; i++) await page.click('#Obdobi1_ctl01');
+    await cekejText('#__Obdobi1_Nazev', 'prosinec 2006');
+    assert.strictEqual(await page.isVisible('#Obdobi1_ctl01'), true);
+    await page.click('#Obdobi1_ctl04');
+    await cekejText('#__Obdobi1_Nazev', 'leden 2007');
+});
+
 test('VyberRoku posts the year back and blocks the arrow at MaxValue', async () => {
     await cekejText('#__Rok1_Nazev', '2007');
     await odesli('#Rok1_ImageNahoru');
