@@ -292,8 +292,7 @@ namespace AlriDor.WebControlsAlone
         
         /// <summary>
         /// The image buttons bubble their "Click" command up here, and it becomes the Click event.
-        /// With postback on, a changed year also raises Click through RaisePostDataChangedEvent, so
-        /// one click can fire the event twice.
+        /// With postback on, this is the only place that raises Click for an arrow click.
         /// </summary>
         protected override bool OnBubbleEvent(object source, EventArgs args)
         {
@@ -374,7 +373,9 @@ namespace AlriDor.WebControlsAlone
         /// </summary>
         public void RaisePostDataChangedEvent()
         {
-            this.OnClick(EventArgs.Empty);
+            // With postback on, the arrow's bubbled command raises Click instead.
+            if (!EnablePostBack)
+                this.OnClick(EventArgs.Empty);
         }
     }
 }

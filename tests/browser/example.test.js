@@ -94,6 +94,7 @@ test('VyberRoku posts the year back and blocks the arrow at MaxValue', async () 
     await cekejText('#__Rok1_Nazev', '2007');
     await odesli('#Rok1_ImageNahoru');
     await cekejText('#Vysledek', 'Rok: 2008');
+    assert.strictEqual((await page.textContent('#Vysledek')).trim(), 'Rok: 2008.');
     await cekejText('#__Rok1_Nazev', '2008');
     await odesli('#Rok1_ImageNahoru');
     await cekejText('#__Rok1_Nazev', '2009');
