@@ -187,15 +187,15 @@ namespace AlriDor.WebControlsAlone
             // + "_text", which the client script uses to update the summary after a click in the
             // list.
             Label txt = new Label();
+            // The skin is applied before rendering and before the properties below, which override it.
+            txt.ApplyStyleSheetSkin(Page);
             txt.ID = ClientID + "_text";
             txt.Width = Unit.Percentage(100);
-            txt.Text = _createText();
+            // Label writes its Text as is, so the item text is encoded like the list's own options.
+            txt.Text = HttpUtility.HtmlEncode(_createText());
             txt.Font.CopyFrom(Font);
 
             txt.RenderControl(writer);
-            // The skin is applied after RenderControl, so it cannot affect the markup already
-            // written.
-            txt.ApplyStyleSheetSkin(Page);
 
             writer.RenderEndTag();
 

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Web.UI;
 using System.Web.UI.WebControls;
 using Xunit;
 
@@ -17,6 +19,19 @@ namespace AlriDor.WebControlsAlone.Tests
             Assert.Equal(new[] { "1", "3" }, seznam.GetSelectedValues());
             Assert.Equal("1;3", seznam.GetSelectedValues(";"));
             Assert.Equal("1,3", seznam.GetSelectedValuesCarka);
+        }
+
+        [Fact]
+        public void SummaryEncodesTheSelectedItemText()
+        {
+            Page page = new Page { EnableEventValidation = false };
+            TDropDownList seznam = new TDropDownList { ID = "Seznam" };
+            page.Controls.Add(seznam);
+            seznam.Items.Add(new ListItem("<b>Jablko</b>", "1") { Selected = true });
+            StringWriter html = new StringWriter();
+            seznam.RenderControl(new HtmlTextWriter(html));
+            Assert.DoesNotContain("<b>", html.ToString());
+            Assert.Contains("&lt;b&gt;Jablko&lt;/b&gt;</span>", html.ToString());
         }
     }
 }
