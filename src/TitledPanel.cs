@@ -300,23 +300,24 @@ namespace AlriDor.WebControlsAlone
                 //Add the panel to the first row cell
                 tc.Controls.Add(pan);
 
-                //If the TitleText is passed in, set the panel's title template
+                //If the TitleText is passed in, it takes the place of the panel's title template
+                ITemplate hlavicka = TitleTemplate;
                 if (false == String.IsNullOrEmpty(this.TitleText))
-                    TitleTemplate = null;
+                    hlavicka = null;
 
                 //If the panel's TitleTemplate is assigned, instanciate it
-                if (null != TitleTemplate)
+                if (null != hlavicka)
                 {
                     //Instanciate our template
-                    TitleTemplate.InstantiateIn(pan);
+                    hlavicka.InstantiateIn(pan);
                 }
                 else
                 {
                     //Instanciate our default template with the TitleText
-                    _hlavicka = new TitledPanelTemplate(TitleText);
-                    // TitleTemplate now returns the freshly stored text template. It adds a single
-                    // literal with the fixed ID "TitleTextBox" to the header panel.
-                    TitleTemplate.InstantiateIn(pan);
+                    hlavicka = new TitledPanelTemplate(TitleText);
+                    // The text template is used here only and leaves TitleTemplate as assigned. It
+                    // adds a single literal with the fixed ID "TitleTextBox" to the header panel.
+                    hlavicka.InstantiateIn(pan);
                 }
                 // ApplyStyle ignores a null style, so styles that were never read through their
                 // property simply add nothing.
