@@ -322,8 +322,8 @@ namespace AlriDor.WebControlsAlone
 
             if (!DesignMode)
             {
-                imgMesicZpet.OnClientClick = "javascript:ObdobiText_ObdobiZmena(\"" + imgZakazZpet.ClientID.ToString() + "\",\"" + imgZakazVpred.ClientID.ToString() + "\",\"" + imgMesicZpet.ClientID.ToString() + "\",\"" + imgMesicVpred.ClientID.ToString() + "\",\"" + HelperID_Obdobi.ToString() + "\",\"" + HelperID_MaxObdobi.ToString() + "\",\"" + HelperID_MinObdobi.ToString() + "\",\"" + NazevObdobiID.ToString() + "\",\"-\");";
-                imgMesicVpred.OnClientClick = "javascript:ObdobiText_ObdobiZmena(\"" + imgZakazZpet.ClientID.ToString() + "\",\"" + imgZakazVpred.ClientID.ToString() + "\",\"" + imgMesicZpet.ClientID.ToString() + "\",\"" + imgMesicVpred.ClientID.ToString() + "\",\"" + HelperID_Obdobi.ToString() + "\",\"" + HelperID_MaxObdobi.ToString() + "\",\"" + HelperID_MinObdobi.ToString() + "\",\"" + NazevObdobiID.ToString() + "\",\"+\");";
+                imgMesicZpet.OnClientClick = "javascript:ObdobiText_ObdobiZmena(\"" + imgZakazZpet.ClientID + "\",\"" + imgZakazVpred.ClientID + "\",\"" + imgMesicZpet.ClientID + "\",\"" + imgMesicVpred.ClientID + "\",\"" + HelperID_Obdobi + "\",\"" + HelperID_MaxObdobi + "\",\"" + HelperID_MinObdobi + "\",\"" + NazevObdobiID + "\",\"-\");";
+                imgMesicVpred.OnClientClick = "javascript:ObdobiText_ObdobiZmena(\"" + imgZakazZpet.ClientID + "\",\"" + imgZakazVpred.ClientID + "\",\"" + imgMesicZpet.ClientID + "\",\"" + imgMesicVpred.ClientID + "\",\"" + HelperID_Obdobi + "\",\"" + HelperID_MaxObdobi + "\",\"" + HelperID_MinObdobi + "\",\"" + NazevObdobiID + "\",\"+\");";
                 // Without postback, "return false;" keeps the arrow click on the client. The
                 // script changes only the hidden field and the label. With postback, the image
                 // button submits and LoadPostData reads the new hidden value.
@@ -346,9 +346,9 @@ namespace AlriDor.WebControlsAlone
             base.OnPreRender(e);
             if (!(this.Page == null))
             {
-                string jsStart = "ObdobiText_Popisek(\"" + HelperID_Obdobi.ToString() + "\", \"" + NazevObdobiID.ToString() + "\");";
+                string jsStart = "ObdobiText_Popisek(\"" + HelperID_Obdobi + "\", \"" + NazevObdobiID + "\");";
 
-                jsStart = jsStart + "ObdobiText_NastavTlacitka(\"" + imgMesicZpet.ClientID + "\", \"" + imgZakazZpet.ClientID + "\", \"" + imgMesicVpred.ClientID + "\", \"" + imgZakazVpred.ClientID + "\", \"" + Obdobi.ToString() + "\", \"" + _maxObdobi.ToString() + "\", \"" + _minObdobi.ToString() + "\");";
+                jsStart = jsStart + "ObdobiText_NastavTlacitka(\"" + imgMesicZpet.ClientID + "\", \"" + imgZakazZpet.ClientID + "\", \"" + imgMesicVpred.ClientID + "\", \"" + imgZakazVpred.ClientID + "\", \"" + Obdobi + "\", \"" + _maxObdobi + "\", \"" + _minObdobi + "\");";
                 // Inicializace javascriptu
                 // Pokud běží v master stránce s ajaxmi, pak to teď zavolám, aby se to zavolalo hned po javascriptech
                 if (this.Page.MasterPageFile != null && this.Page.MasterPageFile.Contains("ksprtl.master"))

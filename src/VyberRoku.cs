@@ -158,7 +158,7 @@ namespace AlriDor.WebControlsAlone
 
         public int SelectedValue
         {
-            get { return Convert.ToInt32(this.Rok); }
+            get { return this.Rok; }
         }
 
         /// <summary>
@@ -273,10 +273,10 @@ namespace AlriDor.WebControlsAlone
                 // Both buttons call the same client function and differ only in the final "+" or
                 // "-" argument. ClientID is read after the table has been added to Controls, so
                 // the ids are final.
-                _imgNahoru.OnClientClick = "javascript:VyberRoku_RokZmena(\"" + _imgZakazDolu.ClientID.ToString() + "\",\"" + _imgZakazNahoru.ClientID.ToString() + "\",\"" + _imgDolu.ClientID.ToString() + "\",\"" + _imgNahoru.ClientID.ToString() + "\",\""
-                                                                                    + this.HelperID_Rok.ToString() + "\",\"" + this.HelperID_MaxRok.ToString() + "\",\"" + this.HelperID_MinRok.ToString() + "\",\"" + this.NazevRokuID.ToString() + "\",\"+\");";
-                _imgDolu.OnClientClick = "javascript:VyberRoku_RokZmena(\"" + _imgZakazDolu.ClientID.ToString() + "\",\"" + _imgZakazNahoru.ClientID.ToString() + "\",\"" + _imgDolu.ClientID.ToString() + "\",\"" + _imgNahoru.ClientID.ToString() + "\",\""
-                                                                                    + this.HelperID_Rok.ToString() + "\",\"" + this.HelperID_MaxRok.ToString() + "\",\"" + this.HelperID_MinRok.ToString() + "\",\"" + this.NazevRokuID.ToString() + "\",\"-\");";
+                _imgNahoru.OnClientClick = "javascript:VyberRoku_RokZmena(\"" + _imgZakazDolu.ClientID + "\",\"" + _imgZakazNahoru.ClientID + "\",\"" + _imgDolu.ClientID + "\",\"" + _imgNahoru.ClientID + "\",\""
+                                                                                    + this.HelperID_Rok + "\",\"" + this.HelperID_MaxRok + "\",\"" + this.HelperID_MinRok + "\",\"" + this.NazevRokuID + "\",\"+\");";
+                _imgDolu.OnClientClick = "javascript:VyberRoku_RokZmena(\"" + _imgZakazDolu.ClientID + "\",\"" + _imgZakazNahoru.ClientID + "\",\"" + _imgDolu.ClientID + "\",\"" + _imgNahoru.ClientID + "\",\""
+                                                                                    + this.HelperID_Rok + "\",\"" + this.HelperID_MaxRok + "\",\"" + this.HelperID_MinRok + "\",\"" + this.NazevRokuID + "\",\"-\");";
                 // Without postback the click is cancelled after the client script has changed the
                 // year, so nothing is sent to the server until another control posts.
                 if(!EnablePostBack)
@@ -318,7 +318,7 @@ namespace AlriDor.WebControlsAlone
         {
             base.OnPreRender(e);
 
-            string popisek =  "VyberRoku_Popisek(\"" + this.HelperID_Rok.ToString() + "\", \"" + this.NazevRokuID.ToString() + "\");";
+            string popisek =  "VyberRoku_Popisek(\"" + this.HelperID_Rok + "\", \"" + this.NazevRokuID + "\");";
             popisek += "VyberRoku_NastavTlacitka(\"" + this._imgDolu.ClientID + "\", \"" + this._imgZakazDolu.ClientID + "\", \"" + this._imgNahoru.ClientID + "\", \"" + this._imgZakazNahoru.ClientID + "\", \"" + this.Rok.ToString() + "\", \"" + this.MaxValue.ToString() + "\", \"" + this.MinValue.ToString() + "\");";
             // On pages under the master whose name contains "ksprtl.master", the script runs
             // directly. Everywhere else it waits for the ASP.NET AJAX load event, which needs a
@@ -356,14 +356,13 @@ namespace AlriDor.WebControlsAlone
             string rok = postCollection[HelperID_Rok];
             if (rok != null)
             {
-                string pom = rok;
                 string oldValue = this.Rok.ToString();
 
                 // Convert.ToInt32 throws on a value that is not numeric. OnLoad has already
                 // rejected values without four digits in a row.
-                this.Rok = Convert.ToInt32(pom);
+                this.Rok = Convert.ToInt32(rok);
                 // The comparison is by text, so "02020" against 2020 counts as a change.
-                return oldValue != pom;
+                return oldValue != rok;
             }
             return false;
         }
