@@ -62,7 +62,7 @@ namespace AlriDor.WebControlsAlone
         }
         #endregion
 
-        #region Prperties max Nested
+        #region Properties
         /// <summary>
         /// Vrací klíče vybrané hodnoty v oddělovači čárka
         /// </summary>
@@ -150,7 +150,7 @@ namespace AlriDor.WebControlsAlone
             // The solid 1px border is written first and then overwritten by an explicit
             // BorderStyle or BorderWidth. The later attribute for the same style key replaces the
             // earlier one in the writer.
-            if (BorderStyle.CompareTo(BorderStyle.NotSet) != 0)
+            if (BorderStyle != BorderStyle.NotSet)
                 writer.AddStyleAttribute(HtmlTextWriterStyle.BorderStyle, BorderStyle.ToString());
 
             writer.AddStyleAttribute(HtmlTextWriterStyle.BorderWidth, "1px");
@@ -285,7 +285,7 @@ namespace AlriDor.WebControlsAlone
             {
                 // The values are returned in the order the items appear in the list. When nothing
                 // is selected the result is an empty array.
-                if (li.Selected) vysledek.Add(li.Value.ToString());
+                if (li.Selected) vysledek.Add(li.Value);
             }
 
             return vysledek.ToArray();
