@@ -18,7 +18,7 @@ namespace AlriDor.WebControlsAlone
     Designer(typeof(TitledPanelControlDesigner))]
     public class TitledPanel : CompositeControl
     {
-        #region Private Přední
+        #region Private
         /// <summary>
         /// Templates are not kept in ViewState. They must be assigned from markup or code on every
         /// request before CreateChildControls runs.
@@ -236,7 +236,7 @@ namespace AlriDor.WebControlsAlone
                 _obsah = value;
             }
         }
-        #endregion Propetries
+        #endregion Public
 
         #region public override void RenderBeginTag(HtmlTextWriter writer)
         /// <summary>
