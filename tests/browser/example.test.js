@@ -1,4 +1,4 @@
-// The jobs in headless Chromium, on the example site, which this suite starts with example/start.sh
+// The controls in headless Chromium, on the example site, which this suite starts with example/start.sh
 // and stops again.
 const { test, before, after, beforeEach, afterEach } = require('node:test');
 const assert = require('node:assert');
